@@ -1,0 +1,8 @@
+using UnityEngine;
+
+
+public class GameModel
+{
+    public int num;
+    public int Level;
+}
