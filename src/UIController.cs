@@ -206,6 +206,7 @@ public class UIController : MonoBehaviour
         NextMap();
 
         CameraController.instance.Init();
+        GameManager.instance.IsStartGame = true;
 
         
      
@@ -220,6 +221,7 @@ public class UIController : MonoBehaviour
     public void StartButtonOnClick() 
     {
         startPanel.SetActive(false);
+        GameManager.instance.IsStartGame = true;
     }
 
     //生成end界面

@@ -1,0 +1,6 @@
+public enum SType
+{
+    High,
+    Middle,
+    Low
+}

@@ -1,0 +1,6 @@
+public enum SheepType
+{
+    head,
+    Bighead,
+    normal
+}

@@ -1,0 +1,6 @@
+public enum StateID
+{
+    FollowWalk,
+    LostWalk,
+    IntoFollow
+}

@@ -1,0 +1,7 @@
+public enum Transition
+{
+    SawPlayer,
+    LostBoss,
+    SawBoss,
+    LostPlayer
+}
