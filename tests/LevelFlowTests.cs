@@ -108,9 +108,11 @@ public class LevelFlowTests : Scene
         List<GameObject> oldSheep = new List<GameObject>(Game.sheepList);
         Herd();
         Program.Run("wait 3");
+        TextWriter stdout = System.Console.Out;
         var log = new StringWriter();
         System.Console.SetOut(log);
         Program.Run("click next");
+        System.Console.SetOut(stdout);
         Assert.Contains("SendLevel 1", log.ToString());
         Assert.Equal("1", File.ReadAllText(Path.Combine(dataPath, "Level.txt")));
         Assert.Equal("map1(Clone)", Game.currentMap.name);

@@ -16,6 +16,7 @@ public abstract class Scene : IDisposable
     {
         Application.persistentDataPath = dataPath;
         Host.Clear();
+        UnityEngine.Random.InitState(1);
     }
 
     protected static void Launch()
