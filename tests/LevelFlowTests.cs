@@ -74,6 +74,24 @@ public class LevelFlowTests : Scene
     }
 
     [Fact]
+    public void AnIdleSheepTurnsBackFromABushAndAChaseSpreadsOnContact()
+    {
+        Launch();
+        Sheep3 wanderer = Game.sheepList[0].GetComponent<Sheep3>();
+        wanderer.transform.position = new Vector3(12, 0, -3);
+        Sheep3 chased = Game.sheepList[1].GetComponent<Sheep3>();
+        chased.transform.position = new Vector3(-12, 0, -20);
+        Sheep3 bumped = Game.sheepList[2].GetComponent<Sheep3>();
+        bumped.transform.position = new Vector3(-10.2f, 0, -16.5f);
+        Dog.instance.transform.position = new Vector3(-12, 0, -23);
+        Program.Run("wait 0.5");
+        Assert.Equal(SheepState.Chased, chased.State);
+        Assert.Equal(SheepState.Chased, bumped.State);
+        Program.Run("wait 1");
+        Assert.True(wanderer.transform.forward.z < -0.9f);
+    }
+
+    [Fact]
     public void SheepLeftOutAtSixteenGetAnIconAtTheScreenEdge()
     {
         Launch();
