@@ -64,7 +64,6 @@ namespace UnityEngine
 
     public class SpriteRenderer : Component
     {
-        public Sprite sprite;
         public Color color = Color.white;
     }
 
