@@ -76,9 +76,7 @@ namespace UnityEngine
             return boxes;
         }
 
-        static bool Inside(Vector3 point, BoxCollider box) => point.x >= box.Min.x && point.x <= box.Max.x && point.y >= box.Min.y && point.y <= box.Max.y && point.z >= box.Min.z && point.z <= box.Max.z;
-
-        static bool Overlap(BoxCollider a, BoxCollider b) => a.Min.x <= b.Max.x && b.Min.x <= a.Max.x && a.Min.y <= b.Max.y && b.Min.y <= a.Max.y && a.Min.z <= b.Max.z && b.Min.z <= a.Max.z;
+        static bool Overlap(Vector3 aMin, Vector3 aMax, Vector3 bMin, Vector3 bMax) => aMin.x <= bMax.x && bMin.x <= aMax.x && aMin.y <= bMax.y && bMin.y <= aMax.y && aMin.z <= bMax.z && bMin.z <= aMax.z;
 
         /// <summary>
         /// Moves the bodies, then sends the messages of boxes that began or ceased to overlap.
@@ -99,12 +97,14 @@ namespace UnityEngine
                 }
             }
             List<BoxCollider> boxes = Boxes();
+            Vector3[] mins = boxes.ConvertAll(b => b.Min).ToArray();
+            Vector3[] maxs = boxes.ConvertAll(b => b.Max).ToArray();
             var now = new HashSet<(BoxCollider, BoxCollider)>();
             for (int i = 0; i < boxes.Count; i++)
             {
                 for (int j = i + 1; j < boxes.Count; j++)
                 {
-                    if (boxes[i].gameObject != boxes[j].gameObject && Overlap(boxes[i], boxes[j]))
+                    if (boxes[i].gameObject != boxes[j].gameObject && Overlap(mins[i], maxs[i], mins[j], maxs[j]))
                     {
                         now.Add((boxes[i], boxes[j]));
                     }
@@ -152,7 +152,9 @@ namespace UnityEngine
             float nearest = maxDistance;
             foreach (BoxCollider box in Boxes())
             {
-                if ((layerMask & (1 << box.gameObject.layer)) == 0 || Inside(ray.origin, box))
+                Vector3 min = box.Min;
+                Vector3 max = box.Max;
+                if ((layerMask & (1 << box.gameObject.layer)) == 0 || Overlap(ray.origin, ray.origin, min, max))
                 {
                     continue;
                 }
@@ -160,17 +162,15 @@ namespace UnityEngine
                 float exit = maxDistance;
                 for (int axis = 0; axis < 3; axis++)
                 {
-                    float origin = axis == 0 ? ray.origin.x : axis == 1 ? ray.origin.y : ray.origin.z;
-                    float direction = axis == 0 ? ray.direction.x : axis == 1 ? ray.direction.y : ray.direction.z;
-                    float min = axis == 0 ? box.Min.x : axis == 1 ? box.Min.y : box.Min.z;
-                    float max = axis == 0 ? box.Max.x : axis == 1 ? box.Max.y : box.Max.z;
+                    float origin = ray.origin[axis];
+                    float direction = ray.direction[axis];
                     if (Mathf.Abs(direction) < 1e-8f)
                     {
-                        exit = origin < min || origin > max ? -1f : exit;
+                        exit = origin < min[axis] || origin > max[axis] ? -1f : exit;
                         continue;
                     }
-                    float t1 = (min - origin) / direction;
-                    float t2 = (max - origin) / direction;
+                    float t1 = (min[axis] - origin) / direction;
+                    float t2 = (max[axis] - origin) / direction;
                     enter = System.Math.Max(enter, System.Math.Min(t1, t2));
                     exit = System.Math.Min(exit, System.Math.Max(t1, t2));
                 }
