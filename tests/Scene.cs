@@ -26,7 +26,7 @@ public abstract class Scene : IDisposable
     }
 
     /// <summary>
-    /// Starts the level and herds its sheep through the gate with the dog, then waits for the end panel.
+    /// Starts the level and herds its sheep through the gate with the dog.
     /// </summary>
     protected static void Herd()
     {
