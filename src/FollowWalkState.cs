@@ -92,7 +92,7 @@ public class FollowWalkState : FSMState
     void RandomPos()
     {
         var pos = Random.insideUnitCircle;
-        var dir = new Vector3(pos.x, tf.position.y, pos.y);
+        var dir = new Vector3(pos.x, 0f, pos.y);
         // The next target lies at most 3 units away.
         target = tf.position + dir.normalized * Random.Range(0f, 3f);
         isWalk = true;

@@ -84,6 +84,15 @@ public class LostSheep : MonoBehaviour
         LostImage.transform.SetParent(canvas.transform, false);//设置为Canvas下的子物体
         target = Dog.instance.target2.transform;//赋值狗目标变换
     }
+
+    private void OnDestroy()
+    {
+        Destroy(LostImage);
+        if (temp != null)
+        {
+            Destroy(temp.gameObject);
+        }
+    }
     /// <summary>
     /// 判断物体是否在摄像机视野内
     /// </summary>

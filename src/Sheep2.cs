@@ -99,12 +99,10 @@ public class Sheep2 : MonoBehaviour
         }
         // Within 5 units of the dog the sheep is driven toward its current point. Within 2 units
         // of that point it heads along the point's forward instead.
+        dir = Vector3.zero;
         if (Vector3.Distance(this.transform.position, dog.position) < 5f)
         {
             expulsion = true;
-            // dir is cleared only here. Once the dog is out of range, dir keeps its last value, so
-            // velocity keeps being set each frame.
-            dir = Vector3.zero;
             if (!isFinish)
             {
                 if (Vector3.Distance(finish.position, transform.position) < 2)

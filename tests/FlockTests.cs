@@ -30,9 +30,10 @@ public class FlockTests : Scene
         new GameObject("GameManager", typeof(GameManager)).GetComponent<GameManager>().enabled = false;
         Transform dog = new GameObject("Dog", typeof(Dog)).transform;
         dog.position = new Vector3(50, 0, 0);
-        Sheep head = NewSheep(SheepType.head, Vector3.zero, null);
+        Sheep head = NewSheep(SheepType.head, Vector3.up, null);
         Sheep normal = NewSheep(SheepType.normal, new Vector3(0, 0, 3), head.transform);
         Host.Run(1);
+        Assert.Equal(1, head.transform.position.y, 3);
         Assert.Equal(StateID.FollowWalk, State(normal));
         Assert.NotEqual(new Vector3(0, 0, 3), normal.transform.position);
         LineRenderer circle = head.GetComponent<LineRenderer>();

@@ -115,6 +115,10 @@ public class LevelFlowTests : Scene
         Assert.Equal(17, Game.CurrentNum);
         Assert.True(lost.LostImage == null);
         Assert.EndsWith("lost icons 1", Program.Status());
+
+        LostSheep other = sheep[1].GetComponent<Sheep3>().sheepModel.GetComponent<LostSheep>();
+        Program.Run("click mainRestartButton");
+        Assert.True(other.LostImage == null);
     }
 
     [Fact]

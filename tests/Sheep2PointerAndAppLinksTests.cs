@@ -42,8 +42,12 @@ public class Sheep2PointerAndAppLinksTests : Scene
         Assert.Equal(0, GameManager.instance.CurrentNum);
 
         sheep.transform.position = new Vector3(30, 0, -6);
-        Dog.instance.transform.position = new Vector3(30, 0, -9);
-        Host.Run(2);
+        for (int i = 0; i < 120 && !bumped.expulsion; i++)
+        {
+            Dog.instance.transform.position = sheep.transform.position + new Vector3(0, 0, -4.5f);
+            Host.Frame();
+        }
+        Host.Run(1);
         Assert.True(sheep.isFinish);
         Assert.Equal(1, GameManager.instance.CurrentNum);
         Assert.True(bumped.transform.position.z > 6);
@@ -51,6 +55,7 @@ public class Sheep2PointerAndAppLinksTests : Scene
 
         Host.Run(20);
         Assert.Equal(Vector3.zero, bumped.GetComponent<Rigidbody>().velocity);
+        Assert.Equal(Vector3.zero, sheep.GetComponent<Rigidbody>().velocity);
         Assert.False(bumped.expulsion);
         Assert.True(bumped.GetComponent<Animator>().GetBool("Eat"));
     }
