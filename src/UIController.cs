@@ -71,24 +71,24 @@ public class UIController : MonoBehaviour
     public void SettingButtonOnClick() 
     {
         isOpen = !isOpen;
-        RectTransform m_RT = musicButton.transform as RectTransform;
-        Vector3 m_End = m_RT.localPosition;
+        RectTransform musicRT = musicButton.transform as RectTransform;
+        Vector3 musicPos = musicRT.localPosition;
 
-        RectTransform sightphoto = soundButton.transform as RectTransform;
-        var m_End1 = sightphoto.localPosition;
+        RectTransform soundRT = soundButton.transform as RectTransform;
+        var soundPos = soundRT.localPosition;
         if (isOpen)
         {
             // Music drops one button height plus a 20 gap, and sound drops twice that, stacking
             // them. For example, with an 80-high button music moves 100 and sound moves 200.
-            m_RT.DOLocalMove(m_End + Vector3.down * (m_RT.sizeDelta.y + 20), 0.3f);
-            sightphoto.DOLocalMove(m_End1 + Vector3.down * (sightphoto.sizeDelta.y*2 + 20 * 2), 0.3f);
+            musicRT.DOLocalMove(musicPos + Vector3.down * (musicRT.sizeDelta.y + 20), 0.3f);
+            soundRT.DOLocalMove(soundPos + Vector3.down * (soundRT.sizeDelta.y*2 + 20 * 2), 0.3f);
         }
         else 
         {
             // Closing gathers both buttons back onto the settings button's local position.
-            m_RT.DOLocalMove(settiingButton.transform.localPosition, 0.3f);
+            musicRT.DOLocalMove(settiingButton.transform.localPosition, 0.3f);
 
-            sightphoto.DOLocalMove(settiingButton.transform.localPosition, 0.3f);
+            soundRT.DOLocalMove(settiingButton.transform.localPosition, 0.3f);
         }
 
     }
