@@ -135,22 +135,20 @@ public class LostSheep : MonoBehaviour
         temp.up = Vector3.up;//temp重置朝向
         #region 计算下面两个向量的夹角
         Vector3 dir = (transform.position - dog.transform.position).normalized;//狗指向小羊方向向量 公式：小羊世界坐标 - 狗世界坐标 的单位化
-        Vector3 temp2 = target.forward;//狗目标朝向方向向量
-        float angle = Vector3.Angle(dir, temp2);//向量夹角
+        float angle = Vector3.Angle(dir, target.forward);//与狗目标朝向方向向量的夹角
         #endregion
         #region 按照狗目标在左还是右旋转temp朝向，达到通过角度把上向量变成所需向量效果
         temp.Rotate(Vector3.Dot(dir, target.right) > 0 ? -Vector3.forward : Vector3.forward, angle, Space.Self);//通过目标右朝向点积方向向量判断大小确认旋转方向
         #endregion
-        Vector3 temp3 = temp.up;//获得temp上向量，为上面提到的重要向量
-        Vector2 temp4 = new Vector3(temp3.x, temp3.y);//强转，方便简化计算,省略z分量，
-        #region 根据temp4向量位置决定提示物Lost位置
-        if (Vector3.Cross(temp4, leftUp).z > 0)
+        Vector2 upDir = temp.up;//获得temp上向量，为上面提到的重要向量，省略z分量，方便简化计算
+        #region 根据upDir向量位置决定提示物Lost位置
+        if (Vector3.Cross(upDir, leftUp).z > 0)
         {
-            if (Vector3.Cross(temp4, rightUp).z > 0)// 在右边
+            if (Vector3.Cross(upDir, rightUp).z > 0)// 在右边
             {
                 m_dis = Disstate.Right;
             }
-            else if (Vector3.Cross(temp4, rightUp).z == 0)//在右上角与画布相交
+            else if (Vector3.Cross(upDir, rightUp).z == 0)//在右上角与画布相交
             {
                 m_dis = Disstate.rightUp;
             }
@@ -159,9 +157,9 @@ public class LostSheep : MonoBehaviour
                 m_dis = Disstate.Up;
             }
         }
-        else if (Vector3.Cross(temp4, leftUp).z == 0)//与左上对角线共线，因为此公式只能计算一侧，所以可以用来确定1/4范围
+        else if (Vector3.Cross(upDir, leftUp).z == 0)//与左上对角线共线，因为此公式只能计算一侧，所以可以用来确定1/4范围
         {
-            if (temp4 == leftUp.normalized)//在左上角与画布相交
+            if (upDir == leftUp.normalized)//在左上角与画布相交
             {
                 m_dis = Disstate.leftUp;
             }
@@ -170,11 +168,11 @@ public class LostSheep : MonoBehaviour
                 m_dis = Disstate.rightDown;
             }
         }
-        else if (Vector3.Cross(temp4, leftDown).z > 0)//在左
+        else if (Vector3.Cross(upDir, leftDown).z > 0)//在左
         {
             m_dis = Disstate.Left;
         }
-        else if (Vector3.Cross(temp4, leftDown).z == 0)
+        else if (Vector3.Cross(upDir, leftDown).z == 0)
         {
             m_dis = Disstate.leftDown;
         }
@@ -187,25 +185,25 @@ public class LostSheep : MonoBehaviour
         switch (m_dis)//在八个区域，将提示物显示出来
         {
             case Disstate.Left://转换到左边要做的操作
-                //画布宽度的一半除以Cosθ(temp4和左向量夹角)，得到到画布边缘的距离
-                dis = size.x / 2 / Mathf.Cos(Vector3.Angle(temp4, Vector3.left) * Mathf.Deg2Rad);
-                LostImage.transform.localPosition = temp4 * Mathf.Abs(dis);// 设置显示位置为temp4的方向
+                //画布宽度的一半除以Cosθ(upDir和左向量夹角)，得到到画布边缘的距离
+                dis = size.x / 2 / Mathf.Cos(Vector3.Angle(upDir, Vector3.left) * Mathf.Deg2Rad);
+                LostImage.transform.localPosition = upDir * Mathf.Abs(dis);// 设置显示位置为upDir的方向
                 LostImage.transform.localPosition = new Vector3(LostImage.transform.localPosition.x + tf.sizeDelta.x / 2, LostImage.transform.localPosition.y);
                 //因为提示物通过变换位置显示到左边，需要以图标水平大小为宽度的一半，补正位置
                 break;
             case Disstate.Right:
-                dis = size.x / 2 / Mathf.Cos(Vector3.Angle(temp4, Vector3.right) * Mathf.Deg2Rad);
-                LostImage.transform.localPosition = temp4 * Mathf.Abs(dis);
+                dis = size.x / 2 / Mathf.Cos(Vector3.Angle(upDir, Vector3.right) * Mathf.Deg2Rad);
+                LostImage.transform.localPosition = upDir * Mathf.Abs(dis);
                 LostImage.transform.localPosition = new Vector3(LostImage.transform.localPosition.x - tf.sizeDelta.x / 2, LostImage.transform.localPosition.y);
                 break;
             case Disstate.Up:
-                dis = size.y / 2 / Mathf.Cos(Vector3.Angle(temp4, Vector3.up) * Mathf.Deg2Rad);
-                LostImage.transform.localPosition = temp4 * Mathf.Abs(dis);
+                dis = size.y / 2 / Mathf.Cos(Vector3.Angle(upDir, Vector3.up) * Mathf.Deg2Rad);
+                LostImage.transform.localPosition = upDir * Mathf.Abs(dis);
                 LostImage.transform.localPosition = new Vector3(LostImage.transform.localPosition.x, LostImage.transform.localPosition.y - tf.sizeDelta.y / 2);
                 break;
             case Disstate.Down:
-                dis = size.y / 2 / Mathf.Cos(Vector3.Angle(temp4, Vector3.down) * Mathf.Deg2Rad);
-                LostImage.transform.localPosition = temp4 * Mathf.Abs(dis);
+                dis = size.y / 2 / Mathf.Cos(Vector3.Angle(upDir, Vector3.down) * Mathf.Deg2Rad);
+                LostImage.transform.localPosition = upDir * Mathf.Abs(dis);
                 LostImage.transform.localPosition = new Vector3(LostImage.transform.localPosition.x, LostImage.transform.localPosition.y + tf.sizeDelta.y / 2);
                 break;
             case Disstate.leftUp:
