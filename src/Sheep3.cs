@@ -123,9 +123,9 @@ public class Sheep3 : MonoBehaviour
             yield return null;
 
             // The probe starts 0.5 up and reaches 2 units ahead, the same ray the gizmo draws.
-            var lay = new Ray(transform.position + transform.up * 0.5f, transform.forward);
+            var ray = new Ray(transform.position + transform.up * 0.5f, transform.forward);
             RaycastHit hitInfo;
-            if (Physics.Raycast(lay, out hitInfo, 2, LayerMask.GetMask("Bole") | LayerMask.GetMask("Sheep")))
+            if (Physics.Raycast(ray, out hitInfo, 2, LayerMask.GetMask("Bole") | LayerMask.GetMask("Sheep")))
             {
                 if (!isRotate)
                 {
@@ -133,22 +133,22 @@ public class Sheep3 : MonoBehaviour
                     // The normal is the obstacle's right axis, flipped toward the sheep's side by
                     // comparing x positions.
                     var up = transform.position.x > hitInfo.transform.position.x ? hitInfo.transform.right : -hitInfo.transform.right;
-                    var dir1 = (point - transform.position).normalized;
+                    var toHit = (point - transform.position).normalized;
                     // This reflects the heading across that normal. For example, heading (1,0,0)
                     // with normal (1,0,0) becomes (-1,0,0).
-                    dir = (dir1 - 2 * Vector3.Dot(dir1, up) * up).normalized;
+                    dir = (toHit - 2 * Vector3.Dot(toHit, up) * up).normalized;
                 }
             }
             // This second cast runs after the first and overrides it. From bushes, finish and OBS
             // the sheep turns straight back.
-            if (Physics.Raycast(lay, out hitInfo, 2, LayerMask.GetMask("Bush") | LayerMask.GetMask("Finish") | LayerMask.GetMask("OBS"))) 
+            if (Physics.Raycast(ray, out hitInfo, 2, LayerMask.GetMask("Bush") | LayerMask.GetMask("Finish") | LayerMask.GetMask("OBS"))) 
             {
                 // No new avoid direction is taken while a turn is still in progress.
                 if (!isRotate)
                 {
                     var point = hitInfo.point;
-                    var dir1 = (point - transform.position).normalized;
-                    dir = -dir1;
+                    var toHit = (point - transform.position).normalized;
+                    dir = -toHit;
                 }
             }
             if (dir != Vector3.zero)
@@ -163,8 +163,8 @@ public class Sheep3 : MonoBehaviour
                 }
                 else
                 {
-                    var temp = Vector3.Dot(dir, transform.right) > 0 ? transform.up : -transform.up;
-                    transform.Rotate(temp, 180 * Time.deltaTime);
+                    var axis = Vector3.Dot(dir, transform.right) > 0 ? transform.up : -transform.up;
+                    transform.Rotate(axis, 180 * Time.deltaTime);
                     isRotate = true;
                 }
             }
@@ -225,13 +225,13 @@ public class Sheep3 : MonoBehaviour
         {
             yield return null;
 
-            var temp = 5f;
+            var reach = 5f;
             if (GameManager.instance.currentLevel == 10)
             {
-                temp = 5;
+                reach = 5;
             }
             // The sheep moves on to the next point within 5 units and never passes the last one.
-            if (Vector3.Distance(transform.position, finish.position) < temp && index < points.Length - 1)
+            if (Vector3.Distance(transform.position, finish.position) < reach && index < points.Length - 1)
             {
                 index++;
                 finish = points[index];
@@ -327,7 +327,7 @@ public class Sheep3 : MonoBehaviour
 
     void CreatAddOne(Vector3 startPos)
     {
-        addone = Instantiate(ResManager.instance.AddOne) as GameObject;
+        addone = Instantiate(ResManager.instance.AddOne);
         addone.transform.position = startPos;
         // Camera.main must exist for the facing.
         addone.transform.LookAt(Camera.main.transform);
@@ -354,12 +354,12 @@ public class Sheep3 : MonoBehaviour
                 // counting still happens.
                 try
                 {
-                   var temp = sheepModel.GetComponent<LostSheep>();
-                    if (temp != null)
+                   var lostSheep = sheepModel.GetComponent<LostSheep>();
+                    if (lostSheep != null)
                     {
-                        Destroy(temp.temp.gameObject);
-                        Destroy(temp.LostImage);
-                        Destroy(temp);
+                        Destroy(lostSheep.temp.gameObject);
+                        Destroy(lostSheep.LostImage);
+                        Destroy(lostSheep);
                     }
                 }
                 catch (System.Exception e)
