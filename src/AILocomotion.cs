@@ -58,14 +58,14 @@ public class AILocomotion : Vehicle
         if (velocity.sqrMagnitude > 0.00001f)
         {
             // Inside FixedUpdate, Time.deltaTime returns the fixed step.
-            Vector3 temForward = Vector3.Slerp(transform.forward, velocity, damping * Time.deltaTime);
+            Vector3 newForward = Vector3.Slerp(transform.forward, velocity, damping * Time.deltaTime);
 
             if (isPlaner == true)
             {
-                temForward.y = 0.0f;
+                newForward.y = 0.0f;
             }
 
-            transform.forward = temForward;
+            transform.forward = newForward;
         }
     }
 }

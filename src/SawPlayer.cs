@@ -5,7 +5,7 @@ public class SawPlayer : FSMState
     Transform tf;
     Transform player;
     SheepType type;
-    Vector3 amount;
+    Vector3 away;
 
     float runTime;
 
@@ -25,7 +25,7 @@ public class SawPlayer : FSMState
     {
         // The flee direction is fixed on entry, pointing away from where the dog stood then, and
         // does not follow the dog.
-        amount = tf.position - player.position;
+        away = tf.position - player.position;
         runTime = 0f;
     }
 
@@ -73,7 +73,7 @@ public class SawPlayer : FSMState
 
     void Run()
     {
-        tf.position += amount.normalized * Random.Range(3f, 4f) * Time.deltaTime;
-        tf.forward = amount.normalized;
+        tf.position += away.normalized * Random.Range(3f, 4f) * Time.deltaTime;
+        tf.forward = away.normalized;
     }
 }

@@ -13,7 +13,7 @@ public class Sheep2 : MonoBehaviour
     float coldTime;
     private bool _expulsion;
 
-    float num;
+    float eatInterval;
 
     Vector3 pos;
     bool istart;
@@ -27,7 +27,7 @@ public class Sheep2 : MonoBehaviour
         rig = GetComponent<Rigidbody>();
         animator = GetComponent<Animator>();
         // The integer overload gives 3 to 19 seconds of idling before the next graze.
-        num = Random.Range(3, 20);
+        eatInterval = Random.Range(3, 20);
 
         // Run detection starts 0.5 s after Start, comparing against the position at that moment.
         Invoke("StartGame", 0.5f);
@@ -54,8 +54,7 @@ public class Sheep2 : MonoBehaviour
     void ChangeIdle()
     {
         var vec = Random.insideUnitCircle;
-        var temp = new Vector3(vec.x, 0f, vec.y);
-        transform.forward = temp.normalized;
+        transform.forward = new Vector3(vec.x, 0f, vec.y).normalized;
     }
 
     void StartGame()
@@ -81,14 +80,14 @@ public class Sheep2 : MonoBehaviour
         }
         if (!expulsion)
         {
-            if (coldTime > num)
+            if (coldTime > eatInterval)
             {
                 // Eat fires only from the breathing state, but the timer resets either way, so a
                 // missed chance waits a full interval again.
                 if (animator.GetCurrentAnimatorStateInfo(0).IsName("sheep|Respiratory"))
                 {
                     animator.SetTrigger("Eat");
-                    num = Random.Range(3, 20);
+                    eatInterval = Random.Range(3, 20);
                 }
                 coldTime = 0;
             }
